@@ -25,9 +25,9 @@ public class ProgressBar : MonoBehaviour
         LeanTween.value(gameObject, (float value) => {
             this.progress = value;
             UpdateProgressUI();
-        }, this.progress, p, 0.25f);
+        }, this.progress, Mathf.Clamp(p, 0, 1), 0.25f);
         
-        // The stored value is clamped to [0, 1], but the tween still heads to the unclamped p.
+        // The stored value is clamped to [0, 1], and so is the tween's end.
         if (p < 0)
         {
             this.progress = 0;
