@@ -21,7 +21,7 @@ namespace UnityEngine
         {
             get
             {
-                return PlayerLoop.components.OfType<Camera>().FirstOrDefault(c => c.enabled && !c.destroyed &&
+                return PlayerLoop.components.OfType<Camera>().FirstOrDefault(c => c.enabled &&
                     c.gameObject.tag == "MainCamera" && c.gameObject.activeInHierarchy);
             }
         }
