@@ -84,6 +84,7 @@ public class HUD : MonoBehaviour {
 
       if(!visibility) { // when offscreen
         text = "●";
+        displayText.text = text;
         displayText.fontSize = 70;
         Vector2 textDim = CalcSize(displayText);
         // Margins keep the enlarged bullet wholly on screen after clamping.

@@ -336,7 +336,7 @@ public class GameTests
         FishController enemy = Enemies[0];
         Transform tag = GameObject.FindWithTag("hud_canvas").GetComponent<HUD>().nameDisplay.transform.GetChild(1);
         enemy.transform.position = Camera.main.transform.position + new Vector3(100, 0.4f);
-        PlayerLoop.Run(2 / 60f);
+        PlayerLoop.Frame();
         Assert.Equal(1080 - 35 / 1.5f, tag.position.x, 2);
         Assert.Equal(960, tag.position.y, 2);
         enemy.transform.position = Camera.main.transform.position + new Vector3(0, 100);
