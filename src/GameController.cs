@@ -2,11 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using System.Linq;
 using GoogleMobileAds.Api;
-using UnityEngine.Assertions;
-using UnityEngine.Events;
-using System.Runtime.CompilerServices;
 
 /**
  * GameController.cs Description

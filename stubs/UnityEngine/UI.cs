@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI, Events and Assertions (not the real engine). The console is the renderer:
+// Stand-in for Unity's UI and Events (not the real engine). The console is the renderer:
 // a Text that is active in the hierarchy prints "name: text" each time it shows a new text.
 using System;
 using System.Collections.Generic;
@@ -117,15 +117,5 @@ namespace UnityEngine.Events
                 listener();
             }
         }
-    }
-}
-
-namespace UnityEngine.Assertions
-{
-    /// <summary>
-    /// GameController imports this namespace but calls nothing in it.
-    /// </summary>
-    public static class Assert
-    {
     }
 }
