@@ -20,7 +20,7 @@ public class GameController : MonoBehaviour
     /// Offset between neighbouring starting slots; with 2.5 the eight slots form a ring around the
     /// origin where the player fish is placed.
     /// </summary>
-    private static float sd = 2.5f;
+    private static float slotOffset = 2.5f;
 
     public Texture yellowBoxTexture;
     public Texture whiteBoxTexture;
@@ -47,14 +47,14 @@ public class GameController : MonoBehaviour
     /// colour, one animator and one slot, and indexing fails once a list runs out.
     /// </summary>
     private Vector3[] startingSlots = new Vector3[] {
-        new Vector3(sd, 0, 0),
-        new Vector3(-sd, 0, 0),
-        new Vector3(0, sd, 0),
-        new Vector3(sd, sd, 0),
-        new Vector3(-sd, sd, 0),
-        new Vector3(0, -sd, 0),
-        new Vector3(sd, -sd, 0),
-        new Vector3(-sd, -sd, 0)
+        new Vector3(slotOffset, 0, 0),
+        new Vector3(-slotOffset, 0, 0),
+        new Vector3(0, slotOffset, 0),
+        new Vector3(slotOffset, slotOffset, 0),
+        new Vector3(-slotOffset, slotOffset, 0),
+        new Vector3(0, -slotOffset, 0),
+        new Vector3(slotOffset, -slotOffset, 0),
+        new Vector3(-slotOffset, -slotOffset, 0)
     };
 
     // Score board related
