@@ -292,24 +292,24 @@ public class GameController : MonoBehaviour
                 GameObject fishClone = Instantiate(mainFishContainer, position, mainFish.transform.rotation);
                 fishClone.name = names[index];
 
-                GameObject container = fishClone.GetComponent<FishContainer>().fish;
-                container.name = names[index];
-                container.GetComponent<FishController>().playerNum = index + 1;
-                container.GetComponent<Animator>().Play(0, -1, Random.value * 3);
-                container.GetComponent<FishController>().SetCollidersEnabled(false);
+                GameObject enemyFish = fishClone.GetComponent<FishContainer>().fish;
+                enemyFish.name = names[index];
+                enemyFish.GetComponent<FishController>().playerNum = index + 1;
+                enemyFish.GetComponent<Animator>().Play(0, -1, Random.value * 3);
+                enemyFish.GetComponent<FishController>().SetCollidersEnabled(false);
                 int randomColor = (int) (Random.value * colors.Count);
-                container.GetComponent<FishController>().SetColor(colors[randomColor]);
+                enemyFish.GetComponent<FishController>().SetColor(colors[randomColor]);
                 // Colours and animators share one index, so enemyAnimators must be in the same
                 // order as fishColors; both lists are shrunk together below.
-                container.GetComponent<FishController>().SetAnimator(enemyAnimators[randomColor]);
-                container.GetComponent<FishController>().SetName(names[index]);
+                enemyFish.GetComponent<FishController>().SetAnimator(enemyAnimators[randomColor]);
+                enemyFish.GetComponent<FishController>().SetName(names[index]);
                 colors.RemoveAt(randomColor);
                 // This removes entries from the serialized list itself, so its contents change for
                 // the rest of this scene.
                 enemyAnimators.RemoveAt(randomColor);
 
-                this.enemyFishes.Add(container);
-                this.allFishes.Add(container);
+                this.enemyFishes.Add(enemyFish);
+                this.allFishes.Add(enemyFish);
 
                 // Only the last spawned enemy starts the countdown.
                 if (enemyFishes.Count == this.ENEMY_NUM)
