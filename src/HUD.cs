@@ -77,7 +77,7 @@ public class HUD : MonoBehaviour {
       displayText.fontStyle = FontStyle.Bold;
       Vector3 wtsPoint = cam.WorldToScreenPoint (shadowObj.transform.position);
 
-      Vector2 screenPoint = (Vector2)wtsPoint;
+      Vector2 screenPoint = wtsPoint;
       float marginHeight = 0;
       float marginWidth = 0;
       string text = item.name;
@@ -108,13 +108,13 @@ public class HUD : MonoBehaviour {
         float xCalc = signum * (deltaX / deltaY);
         if(xCalc > -width/2 && xCalc < width/2) {
           x = xCalc + (width)/2;
-          y = signum + (float)height/2;
+          y = signum + height/2;
         } else if(deltaX < 0) {
             x = 0;
-            y = -width/2 * deltaY / deltaX + (float)height/2;
+            y = -width/2 * deltaY / deltaX + height/2;
         } else {
             x = width;
-            y = width/2 * deltaY / deltaX + (float)height/2;
+            y = width/2 * deltaY / deltaX + height/2;
         }
       }
 
@@ -161,14 +161,14 @@ public class HUD : MonoBehaviour {
     }
 
     // Each popup is a clone of the hidden template; the template itself stays inactive for reuse.
-    GameObject popupTextCopy = (GameObject)Instantiate(popupTextObject, new Vector2(0,0), Quaternion.identity);
+    GameObject popupTextCopy = Instantiate(popupTextObject, new Vector2(0,0), Quaternion.identity);
     Text popupTextText = popupTextCopy.GetComponent<Text>();
     popupTextText.text = text;
     popupTextCopy.transform.SetParent (gameObject.transform);
     popupTextCopy.SetActive (true);
 
-    Vector2 screenPosition = (Vector2)cam.WorldToScreenPoint(position);
-    popupTextCopy.transform.position = (Vector3)screenPosition;
+    Vector2 screenPosition = cam.WorldToScreenPoint(position);
+    popupTextCopy.transform.position = screenPosition;
 
     // The clone starts at zero scale and grows to the given scale over 0.1 s; it then fades out
     // after the duration and is destroyed.
@@ -206,11 +206,11 @@ public class HUD : MonoBehaviour {
     LeanTween.delayedCall (gameObject, 0.2f, () => {
       LeanTween.alphaCanvas(highScoreText.GetComponent<CanvasGroup> (), 1f, 0.2f);
     });
-    highScoreText.text = text.ToString ();
+    highScoreText.text = text;
   }
 
   private void setTopLeftPrivate(string text) {
-    topLeftText.text = text.ToString ();
+    topLeftText.text = text;
   }
 
   private void SetScorePrivate(int score) {
@@ -341,7 +341,7 @@ public class HUD : MonoBehaviour {
 	}
 
   private void TrackNamePrivate(NameDisplayItem item) {
-    GameObject displayNameClone = (GameObject)Instantiate(popupTextObject, new Vector2(0,0), Quaternion.identity);
+    GameObject displayNameClone = Instantiate(popupTextObject, new Vector2(0,0), Quaternion.identity);
     displayNameClone.transform.SetParent (nameDisplay.transform);
     displayNameClone.SetActive (true);
     displayNameClone.name = "NAME_" + item.name;
