@@ -556,11 +556,10 @@ public class GameController : MonoBehaviour
         // screen.
         float aspect = (float)Screen.width / (float)Screen.height;
         float height = camera.orthographicSize * 2;
-        Bounds bounds = new Bounds(
+        return new Bounds(
             camera.transform.position,
             new Vector3(height * aspect, height, 0.0f)
         );
-        return bounds;
     }
 
     /**

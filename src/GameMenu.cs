@@ -53,7 +53,6 @@ public class GameMenu : MonoBehaviour {
   /// </summary>
   private static GameMenu GetMenu() {
     GameObject canvasObject = GameObject.FindWithTag ("game_menu");
-    GameMenu gameMenu = canvasObject.GetComponent<GameMenu> ();
-    return gameMenu;
+    return canvasObject.GetComponent<GameMenu> ();
   }
 }

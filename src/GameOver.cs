@@ -103,20 +103,17 @@ public class GameOver : MonoBehaviour
 
     public static void ShowFullLeaderboard(List<HUD.LeaderboardItem> items)
     {
-        GameOver instance = GetInstance();
-        instance.ShowFullLeaderboardPrivate(items);
+        GetInstance().ShowFullLeaderboardPrivate(items);
     }
 
     public static void ShowNewHighScore()
     {
-        GameOver instance = GetInstance();
-        instance.ShowNewHighScorePrivate();
+        GetInstance().ShowNewHighScorePrivate();
     }
 
     private static GameOver GetInstance()
     {
         GameObject obj = GameObject.FindWithTag("GAME_OVER_SCREEN");
-        GameOver gc = obj.GetComponent<GameOver>();
-        return gc;
+        return obj.GetComponent<GameOver>();
     }
 }

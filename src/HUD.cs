@@ -250,8 +250,7 @@ public class HUD : MonoBehaviour {
     infoModalTimerText.gameObject.SetActive (false);
     infoModalText.text = string.Empty;
     infoModalTextTop.GetComponent<Text>().text = string.Empty;
-    var image = infoModalTimerImage.GetComponent<Image>();
-    image.fillAmount = 0f;
+    infoModalTimerImage.GetComponent<Image>().fillAmount = 0f;
   }
 
   /// <summary>
@@ -444,8 +443,7 @@ public class HUD : MonoBehaviour {
   /// </summary>
   private static HUD GetHud() {
     GameObject canvasObject = GameObject.FindWithTag ("hud_canvas");
-    HUD hud = canvasObject.GetComponent<HUD> ();
-    return hud;
+    return canvasObject.GetComponent<HUD> ();
   }
 
   public class NameDisplayItem {

@@ -29,8 +29,7 @@ public class PelrovanLog {
 	private static List<LogInstance> logStack = new List<LogInstance>();
 
 	public static void Log(string text) {
-		LogInstance logInstance = new LogInstance(text);
-		logStack.Add(logInstance);
+		logStack.Add(new LogInstance(text));
 
 		Debug.Log("PelrovanLog: " + text);
 
