@@ -495,55 +495,55 @@ public class GameController : MonoBehaviour
 
     void GeneratePlankton()
     {
-        GameObject cf = Instantiate(basePlankton);
-        cf.SetActive(true);
-        cf.transform.localPosition = GetRandomMapLocation();
-        cf.name = "BasePlankton";
-        cf.transform.parent = enemyParent.transform;
-        foodList.Add(cf);
+        GameObject newFood = Instantiate(basePlankton);
+        newFood.SetActive(true);
+        newFood.transform.localPosition = GetRandomMapLocation();
+        newFood.name = "BasePlankton";
+        newFood.transform.parent = enemyParent.transform;
+        foodList.Add(newFood);
     }
 
     void GenerateBait()
     {
-        GameObject cf = Instantiate(baseSmallBait);
-        cf.SetActive(true);
-        cf.transform.localPosition = GetRandomMapLocation();
-        cf.name = "SmallBait";
-        cf.transform.parent = enemyParent.transform;
-        foodList.Add(cf);
+        GameObject newFood = Instantiate(baseSmallBait);
+        newFood.SetActive(true);
+        newFood.transform.localPosition = GetRandomMapLocation();
+        newFood.name = "SmallBait";
+        newFood.transform.parent = enemyParent.transform;
+        foodList.Add(newFood);
 
         // The list now holds the new item, so it also makes an ignore call against its own
         // collider.
         foreach (GameObject food in foodList) {
-            Physics.IgnoreCollision(food.GetComponent<Collider>(), cf.GetComponent<Collider>());
+            Physics.IgnoreCollision(food.GetComponent<Collider>(), newFood.GetComponent<Collider>());
         }
     }
 
     void GeneratePuffer()
     {
-        GameObject cf = Instantiate(basePuffer);
-        cf.SetActive(true);
-        cf.transform.localPosition = GetRandomMapLocation();
-        cf.name = "Puffer";
-        cf.transform.parent = enemyParent.transform;
-        foodList.Add(cf);
+        GameObject newFood = Instantiate(basePuffer);
+        newFood.SetActive(true);
+        newFood.transform.localPosition = GetRandomMapLocation();
+        newFood.name = "Puffer";
+        newFood.transform.parent = enemyParent.transform;
+        foodList.Add(newFood);
 
         foreach (GameObject food in foodList) {
-            Physics.IgnoreCollision(food.GetComponent<Collider>(), cf.GetComponent<Collider>());
+            Physics.IgnoreCollision(food.GetComponent<Collider>(), newFood.GetComponent<Collider>());
         }
     }
 
     void GenerateCatch()
     {
-        GameObject cf = Instantiate(baseCatch);
-        cf.SetActive(true);
-        cf.transform.localPosition = GetRandomMapLocation();
-        cf.name = "Catch";
-        cf.transform.parent = enemyParent.transform;
-        foodList.Add(cf);
+        GameObject newFood = Instantiate(baseCatch);
+        newFood.SetActive(true);
+        newFood.transform.localPosition = GetRandomMapLocation();
+        newFood.name = "Catch";
+        newFood.transform.parent = enemyParent.transform;
+        foodList.Add(newFood);
 
         foreach (GameObject food in foodList) {
-            Physics.IgnoreCollision(food.GetComponent<Collider>(), cf.GetComponent<Collider>());
+            Physics.IgnoreCollision(food.GetComponent<Collider>(), newFood.GetComponent<Collider>());
         }
     }
 
